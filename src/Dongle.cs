@@ -45,7 +45,8 @@ namespace Dongle
             // This is a named, machine-wide semaphore with a single slot. Every Dongle instance
             // and process using this name is serialized around the Tiny key access.
             semaphore = new Semaphore(1, 1, "DongleSemaphore");
-            timer = new System.Timers.Timer(CheckingInterval);
+            // Start sets the timer's interval: a Timer refuses 0, which asks for a single check.
+            timer = new System.Timers.Timer();
             timer.Elapsed += new System.Timers.ElapsedEventHandler(timer_Elapsed);
             Interval = CheckingInterval;
             FileFullName = lockFileFullName;
